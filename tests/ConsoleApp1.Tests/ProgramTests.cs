@@ -10,7 +10,8 @@ namespace ConsoleApp1.Tests
     // One class: both tests share the console and the log file, so they must not run in parallel.
     public class ProgramTests
     {
-        const string Log = "C:\\csc.txt";
+        static readonly string Log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+            Environment.SpecialFolderOption.Create), "csc.txt");
 
         static string WritePdf(params string[] pageContents)
         {
