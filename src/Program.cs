@@ -14,12 +14,12 @@ namespace ConsoleApp1
         static void Main(string[] args)
         {
             Console.WriteLine("Enter file Path:");
-            string data =Console.ReadLine();
+            string filePath =Console.ReadLine();
             Console.WriteLine("Enter Keyword to search:");
             string key = Console.ReadLine();
             List<String> pagelist = new List<string>();
 
-            using (PdfSharp.Pdf.PdfDocument pdf = PdfReader.Open(data, PdfDocumentOpenMode.ReadOnly))
+            using (PdfSharp.Pdf.PdfDocument pdf = PdfReader.Open(filePath, PdfDocumentOpenMode.ReadOnly))
             {
                 StringBuilder text = new StringBuilder();
                 int len = pdf.PageCount;
