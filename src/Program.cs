@@ -22,8 +22,7 @@ namespace ConsoleApp1
             using (PdfSharp.Pdf.PdfDocument pdf = PdfReader.Open(filePath, PdfDocumentOpenMode.ReadOnly))
             {
                 StringBuilder text = new StringBuilder();
-                int len = pdf.PageCount;
-                if (len > 0)
+                if (pdf.PageCount > 0)
                 {
                     // Page numbers start at 1 and follow the order of pdf.Pages.
                     int i = 1;
@@ -56,7 +55,7 @@ namespace ConsoleApp1
 
             foreach (var item in pagelist)
             {
-                Console.WriteLine(Convert.ToString(item));
+                Console.WriteLine(item);
             }
             Console.ReadLine();
         }
@@ -91,7 +90,7 @@ namespace ConsoleApp1
         {
             // An array, such as a TJ operand, is walked as a sequence, so its strings are appended
             // in order and its numeric kerning entries add nothing.
-            foreach (CObject cobj in (CSequence)obj)
+            foreach (CObject cobj in obj)
             {
                 ExtractText(cobj, target);
             }
