@@ -26,16 +26,17 @@ namespace ConsoleApp1
                 {
                     // Page numbers start at 1 and follow the order of pdf.Pages.
                     int i = 1;
+                    // The log lies in the user's local app data folder, which a non-elevated user can write to.
+                    string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+                        Environment.SpecialFolderOption.Create), "csc.txt");
                     
                     foreach (var page in pdf.Pages)
                     {
                         text.Clear();
                         ExtractText(ContentReader.ReadContent(page), text);
-                        // Each page's text is appended to the log in the user's local app data folder,
-                        // which a non-elevated user can write to, so the file grows across runs and is
-                        // never cleared.
-                        File.AppendAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
-                            Environment.SpecialFolderOption.Create), "csc.txt"), text.ToString());
+                        // Each page's text is appended to the log, so the file grows across runs
+                        // and is never cleared.
+                        File.AppendAllText(log, text.ToString());
 
                         // The match is case-sensitive and uses the trimmed keyword. It is checked
                         // against this page only, because the builder is cleared for each page.
